@@ -27,7 +27,7 @@ public class TutorialManagerJS : MonoBehaviour
 
     public int CurrentHelp;
 
-    public Swipe SS;
+    public SwipeTest SS;
 
     public GameObject SwipeRightLeftAudio;
 
@@ -57,8 +57,9 @@ public class TutorialManagerJS : MonoBehaviour
             RightLeftHelpObjects.active = false;
             UpHelpObjects.active = false;
             DownHelpObjects.active = false;
-            // Invoke runs on scaled time, so this 7 second delay only elapses after something
-            // restores Time.timeScale to 1.
+            // Invoke runs on scaled time, so time is restored first, as in ShowUpHelp, or the 7
+            // second delay would never elapse.
+            Invoke("TimeScale1", 0f);
             Invoke("ShowDownHelp", 7f);
         }
     }
@@ -74,6 +75,7 @@ public class TutorialManagerJS : MonoBehaviour
             // Drops any pending ShowDownHelp or other queued step so it cannot reopen a hint after
             // finishing.
             CancelInvoke();
+            Invoke("TimeScale1", 0f);
             Invoke("FinishTutorial", 0f);
             // FinishTutorial is also queued at 0 seconds above, so its delayed calls get scheduled
             // twice.
