@@ -86,16 +86,16 @@ public class CrashCar : MonoBehaviour
                 GetComponent<Rigidbody>().mass = 10;
                 GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
                 GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
-                GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX;
-                GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ;
+                GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationX;
+                GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationZ;
                 // The body is made dynamic and the follower disabled only once between revives.
                 if (!once)
                 {
                     once = true;
                     GetComponent<Rigidbody>().isKinematic = false;
                     ((ObjectFollow)CarParent.GetComponent(typeof(ObjectFollow))).enabled = false;
-                    GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX;
-                    GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ;
+                    GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationX;
+                    GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationZ;
                 }
                 IncreaseMass = true;
             }
@@ -103,8 +103,8 @@ public class CrashCar : MonoBehaviour
         if (IncreaseMass)
         {
             GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
-            GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX;
-            GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ;
+            GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationX;
+            GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationZ;
             // Mass climbs 0.5 per frame from 10 and stops at 100.5 after 181 frames. Over that
             // time, pattern 1 yaws 90.5 degrees.
             if (!(GetComponent<Rigidbody>().mass > 100))
@@ -116,8 +116,8 @@ public class CrashCar : MonoBehaviour
             else
             {
                 GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezePositionY;
-                GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationX;
-                GetComponent<Rigidbody>().constraints = RigidbodyConstraints.FreezeRotationZ;
+                GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationX;
+                GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationZ;
                 IncreaseMass = false;
             }
         }

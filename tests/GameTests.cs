@@ -196,8 +196,11 @@ public class GameTests
         Assert.Equal(1, Pref("CAR_CRASHED"));
         Assert.False(Get<ObjectFollow>("PlayerCar").enabled);
         Assert.False(body.isKinematic);
+        var frozen = RigidbodyConstraints.FreezePositionY | RigidbodyConstraints.FreezeRotationX | RigidbodyConstraints.FreezeRotationZ;
+        Assert.Equal(frozen, body.constraints);
         Frames(180);
         Assert.Equal(100.5f, body.mass);
+        Assert.Equal(frozen, body.constraints);
         Assert.Equal(90.5, crash.transform.eulerAngles.y, 0.01);
         Load("level6Survival");
         Get<CrashCar>("PlayerCar").Crash_Car = true;
