@@ -27,12 +27,9 @@ public class FadeIn : MonoBehaviour
         // Capped at 0.8, so the first draw already drops from 1 to 0.8. At 0.3 per second it
         // clears in about 2.7 seconds.
         if (!(alpha <= 0.8f)) alpha = 0.8f;
-        float newAlpha = alpha;
         Color guiColor = GUI.color;
-        float assignedAlpha;
-        guiColor.a = assignedAlpha = newAlpha;
-        Color assignedColor;
-        GUI.color = assignedColor = guiColor;
+        guiColor.a = alpha;
+        GUI.color = guiColor;
         GUI.DrawTexture(new Rect(0, 0, Screen.width, Screen.height), fadeOutTexture);
     }
     public virtual void fadeIn() => fadeDir = -1;

@@ -40,13 +40,10 @@ public class SmoothFollow : MonoBehaviour
         // 10 it sits 10 units along -Z from the target.
         transform.position = target.position;
         transform.position -= currentRotation * Vector3.forward * distance;
-        float newHeight = currentHeight;
         Vector3 newPosition = transform.position;
-        float assignedHeight;
         // Only y is replaced, with the damped height.
-        newPosition.y = assignedHeight = newHeight;
-        Vector3 assignedPosition;
-        transform.position = assignedPosition = newPosition;
+        newPosition.y = currentHeight;
+        transform.position = newPosition;
         transform.LookAt(target);
     }
     public virtual void Main()

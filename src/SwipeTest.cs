@@ -37,7 +37,6 @@ public class SwipeTest : MonoBehaviour
 
     public virtual void Update()
     {
-        bool r = true;
         if (Input.touchCount > 0)
         {
             if (Input.GetTouch(0).phase == TouchPhase.Moved && !SwipeDetected)
@@ -76,7 +75,7 @@ public class SwipeTest : MonoBehaviour
         if (Input.touchCount > 0)
         {
             // Keeps the direction flags true for just one frame.
-            if (Input.GetTouch(0).phase == TouchPhase.Moved && SwipeDetected == r)
+            if (Input.GetTouch(0).phase == TouchPhase.Moved && SwipeDetected)
             {
                 SwipingRight = false;
                 SwipingLeft = false;
@@ -86,7 +85,7 @@ public class SwipeTest : MonoBehaviour
 
         if (Input.touchCount > 0)
         {
-            if (Input.GetTouch(0).phase == TouchPhase.Ended && SwipeDetected == r)
+            if (Input.GetTouch(0).phase == TouchPhase.Ended && SwipeDetected)
             {
                 SwipingRight = false;
                 SwipingLeft = false;
