@@ -52,7 +52,7 @@ public class CrashCar : MonoBehaviour
         // again.
         PlayerPrefs.SetInt("CAR_CRASHED", 0);
         Crash_Car = false;
-        ((ObjectFollow)CarParent.GetComponent(typeof(ObjectFollow))).enabled = true;
+        CarParent.GetComponent<ObjectFollow>().enabled = true;
         Swipe1.enabled = false;
         Main_Camera.active = true;
         Crash_Camera.active = false;
@@ -77,7 +77,7 @@ public class CrashCar : MonoBehaviour
             // These survival levels skip the physics spin and mass ramp.
             if (Application.loadedLevelName == "level6Survival" || Application.loadedLevelName == "level7Survival" || Application.loadedLevelName == "level8Survival" || Application.loadedLevelName == "level9Survival" || Application.loadedLevelName == "level10Survival")
             {
-                ((ObjectFollow)CarParent.GetComponent(typeof(ObjectFollow))).enabled = false;
+                CarParent.GetComponent<ObjectFollow>().enabled = false;
                 Time.timeScale = Mathf.Lerp(Time.timeScale, 1, Time.deltaTime * 0.25f);
             }
             else
@@ -93,7 +93,7 @@ public class CrashCar : MonoBehaviour
                 {
                     once = true;
                     GetComponent<Rigidbody>().isKinematic = false;
-                    ((ObjectFollow)CarParent.GetComponent(typeof(ObjectFollow))).enabled = false;
+                    CarParent.GetComponent<ObjectFollow>().enabled = false;
                     GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationX;
                     GetComponent<Rigidbody>().constraints |= RigidbodyConstraints.FreezeRotationZ;
                 }
