@@ -37,8 +37,8 @@ public class Game_Manager : MonoBehaviour
     }
     public virtual void Start()
     {
-        // -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
-        Screen.sleepTimeout = -1;
+        // Keeps the screen on during play.
+        Screen.sleepTimeout = SleepTimeout.NeverSleep;
         ShowPlayScreenObjects();
     }
     public virtual void Awake()

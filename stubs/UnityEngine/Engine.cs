@@ -80,6 +80,11 @@ namespace UnityEngine
         public static int height => 720;
     }
 
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+    }
+
     public enum KeyCode
     {
         Escape = 27,
