@@ -2,10 +2,6 @@ using System;
 
 
 
-using Boo.Lang;
-
-using Boo.Lang.Runtime;
-
 using UnityEngine;
 
 using UnityEngine.UI;
