@@ -110,7 +110,7 @@ public class Game_Manager : MonoBehaviour
                 // progress runs from 0 to 1, so 0.45 shows "45%".
                 int progress = (int)(loading_obj.progress * 100);
                 print("Loading : " + progress);
-                LoadingText.text = string.Empty + progress + "%";
+                LoadingText.text = progress + "%";
             }
             else loading_obj = null;
     }

@@ -45,7 +45,7 @@ public class SwipeTest : MonoBehaviour
                     SwipingLeft = false;
                     SwipeDetected = true;
                 }
-                else if (Input.GetAxis("Mouse X") < 0f - SwipingSensitivity)
+                else if (Input.GetAxis("Mouse X") < -SwipingSensitivity)
                 {
                     SwipingRight = false;
                     SwipingLeft = true;
